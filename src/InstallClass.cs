@@ -13,11 +13,13 @@ namespace install
 		public InstallClass() 
 		{ 
 			InitializeComponent();
-
-			// Registry edits run when the installer object is constructed, not in an Install
-			// override.
-			CheckOracleClient();
 		} 
+
+		public override void Install(System.Collections.IDictionary stateSaver)
+		{
+			base.Install(stateSaver);
+			CheckOracleClient();
+		}
 
 		/// <summary> 
 		/// Clean up any resources being used. 
@@ -38,8 +40,7 @@ namespace install
 		private void CheckOracleClient()
 		{
 			
-			// Writes under ControlSet001, not CurrentControlSet.
-			string[] arrReg = {"SYSTEM","ControlSet001","Control","Session Manager","Environment"};
+			string[] arrReg = {"SYSTEM","CurrentControlSet","Control","Session Manager","Environment"};
 			
 			//Add Oracle install path to the Path Variable
 			SetRegistryKey(Registry.LocalMachine, arrReg, "Path", @"c:\oracle\ora90\bin", true);
@@ -58,12 +59,14 @@ namespace install
 			
 			for (int i=0; i < registryKeys.GetLength(0); i++)
 			{
-				// Opens each level writable, creating it when missing; the previous level is never
+				// Opens each level writable, creating it when missing; the previous level is
 				// closed.
 				activeKey = regKey.OpenSubKey(registryKeys[i], true);
 				if (activeKey == null)
 					activeKey = regKey.CreateSubKey(registryKeys[i]);
 				
+				if (regKey != startKey)
+					regKey.Close();
 				regKey = activeKey;
 			}
 			
@@ -73,11 +76,11 @@ namespace install
 					regKey.SetValue(valueName, value);
 				else
 				{
-					string sNewValue = regKey.GetValue(valueName).ToString();
-					// Substring match, so a path already present anywhere in Path, even inside a
+					string sNewValue = regKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+					// Whole-entry match in any casing, so a path already in Path, but not one inside a
 					// longer entry, is not added again.
-					if (sNewValue.IndexOf(value) < 0)
-						regKey.SetValue(valueName, value + ";" + sNewValue);
+					if (Array.IndexOf(sNewValue.ToLowerInvariant().Split(';'), value.ToLowerInvariant()) < 0)
+						regKey.SetValue(valueName, value + ";" + sNewValue, regKey.GetValueKind(valueName));
 
 				}
 			else

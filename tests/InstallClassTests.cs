@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using Microsoft.Win32;
 using Xunit;
@@ -7,7 +8,7 @@ namespace install.tests
 {
 	public class InstallClassTests
 	{
-		private const string EnvironmentKey = @"SYSTEM\ControlSet001\Control\Session Manager\Environment";
+		private const string EnvironmentKey = @"SYSTEM\CurrentControlSet\Control\Session Manager\Environment";
 		private const string OracleKey = @"Software\ORACLE";
 
 		static InstallClassTests()
@@ -16,6 +17,7 @@ namespace install.tests
 			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			Directory.CreateDirectory(folder);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", folder);
+			Environment.SetEnvironmentVariable("SystemRoot", @"c:\windows");
 		}
 
 		public InstallClassTests()
@@ -27,20 +29,26 @@ namespace install.tests
 		private static object GetValue(string key, string valueName)
 		{
 			using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(key))
-				return regKey.GetValue(valueName);
+				return regKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
 		}
 
-		private static void SetValue(string key, string valueName, string value)
+		private static void SetValue(string key, string valueName, string value, RegistryValueKind kind)
 		{
 			using (RegistryKey regKey = Registry.LocalMachine.CreateSubKey(key))
-				regKey.SetValue(valueName, value);
+				regKey.SetValue(valueName, value, kind);
+		}
+
+		private static void Install()
+		{
+			// InstallUtil constructs the installer and calls Install.
+			using (InstallClass installer = new InstallClass())
+				installer.Install(new Hashtable());
 		}
 
 		[Fact]
 		public void InstallOnEmptyRegistrySetsPathAndOracleHome()
 		{
-			// InstallUtil constructs the installer; the constructor makes the edits.
-			new InstallClass().Dispose();
+			Install();
 
 			Assert.Equal(@"c:\oracle\ora90\bin", GetValue(EnvironmentKey, "Path"));
 			Assert.Equal(@"C:\oracle\ora90", GetValue(OracleKey, "ORACLE_HOME"));
@@ -49,14 +57,16 @@ namespace install.tests
 		[Fact]
 		public void InstallPrependsToPathOnceAndKeepsOracleHome()
 		{
-			SetValue(EnvironmentKey, "Path", @"c:\windows");
-			SetValue(OracleKey, "ORACLE_HOME", @"d:\oracle");
+			SetValue(EnvironmentKey, "Path", @"%SystemRoot%", RegistryValueKind.ExpandString);
+			SetValue(OracleKey, "ORACLE_HOME", @"d:\oracle", RegistryValueKind.String);
 
-			new InstallClass().Dispose();
-			Assert.Equal(@"c:\oracle\ora90\bin;c:\windows", GetValue(EnvironmentKey, "Path"));
+			Install();
+			Assert.Equal(@"c:\oracle\ora90\bin;%SystemRoot%", GetValue(EnvironmentKey, "Path"));
 
-			new InstallClass().Dispose();
-			Assert.Equal(@"c:\oracle\ora90\bin;c:\windows", GetValue(EnvironmentKey, "Path"));
+			Install();
+			Assert.Equal(@"c:\oracle\ora90\bin;%SystemRoot%", GetValue(EnvironmentKey, "Path"));
+			using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(EnvironmentKey))
+				Assert.Equal(RegistryValueKind.ExpandString, regKey.GetValueKind("Path"));
 			Assert.Equal(@"d:\oracle", GetValue(OracleKey, "ORACLE_HOME"));
 		}
 	}
