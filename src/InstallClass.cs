@@ -76,11 +76,11 @@ namespace install
 					regKey.SetValue(valueName, value);
 				else
 				{
-					string sNewValue = regKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
+					string sCurrentValue = regKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString();
 					// Whole-entry match in any casing, so a path already in Path, but not one inside a
 					// longer entry, is not added again.
-					if (Array.IndexOf(sNewValue.ToLowerInvariant().Split(';'), value.ToLowerInvariant()) < 0)
-						regKey.SetValue(valueName, value + ";" + sNewValue, regKey.GetValueKind(valueName));
+					if (Array.IndexOf(sCurrentValue.ToLowerInvariant().Split(';'), value.ToLowerInvariant()) < 0)
+						regKey.SetValue(valueName, value + ";" + sCurrentValue, regKey.GetValueKind(valueName));
 
 				}
 			else
